@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class destroyObjects : MonoBehaviour {
+
+    void Start () {
+    }
+
+    // Update is called once per frame
+    void Update () {
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision != null) {
+            // Destroy on a Collider2D removes that component, not its GameObject.
+            Destroy(collision);
+        }
+    }
+}
