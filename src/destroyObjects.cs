@@ -12,8 +12,7 @@ public class destroyObjects : MonoBehaviour {
     private void OnTriggerEnter2D(Collider2D collision)
     {
         if (collision != null) {
-            // Destroy on a Collider2D removes that component, not its GameObject.
-            Destroy(collision);
+            Destroy(collision.gameObject);
         }
     }
 }

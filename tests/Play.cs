@@ -51,14 +51,22 @@ static class Play
         return go.AddComponent<T>();
     }
 
-    // A level's game controller with the panels, sliders and sounds it looks up.
-    public static gameController Controller()
+    // The sound objects that a level's scripts look up.
+    public static void LevelSounds()
     {
         Sound("click");
         Sound("musicPlayer", 2);
         var sfx = new GameObject("sfx");
         Sound("bulletSounds", 8, sfx);
         Sound("changeGunSounds", 1, sfx);
+        Sound("death sounds", 3, sfx);
+        Sound("meteor sound", 1, sfx);
+    }
+
+    // A level's game controller with the panels, sliders and sounds it looks up.
+    public static gameController Controller()
+    {
+        LevelSounds();
         var game = Add<gameController>("gameController");
         Sound("pauseSound", 1, game.gameObject);
         game.mainPanel = new GameObject("mainPanel");
@@ -74,6 +82,74 @@ static class Play
         game.sfxSlider.onValueChanged += v => game.changeSFXVolume();
         return game;
     }
+
+    // The player with its ground check, its arm and gun, and the gun's bullet spawn and bullet prefab.
+    public static Rigidbody2D Player(Vector3 position, bool gun = true)
+    {
+        var body = Add<Rigidbody2D>("PlayerCharacter", position);
+        GameObject go = body.gameObject;
+        go.tag = "Player";
+        go.AddComponent<BoxCollider2D>();
+        go.AddComponent<Animator>();
+        var player = go.AddComponent<playerCharacter>();
+        player.groundCheck = new GameObject("groundCheck").transform;
+        player.groundCheck.parent = go.transform;
+        player.groundCheck.localPosition = new Vector3(0, -0.5f);
+        player.groundLayer = 1 << LayerMask.NameToLayer("ground");
+        player.platformLayer = 1 << LayerMask.NameToLayer("platform");
+
+        var arm = Add<gunAndArm>("arm");
+        arm.transform.parent = go.transform;
+        arm.gameObject.AddComponent<Animator>();
+        arm.gameObject.AddComponent<SpriteRenderer>();
+        arm.charSr = go.AddComponent<SpriteRenderer>();
+        arm.isGun = gun;
+        var spawn = Add<bulletSpawn>("bulletSpawn");
+        spawn.transform.parent = arm.transform;
+        spawn.arm = arm.gameObject;
+        spawn.shoot = gun;
+
+        spawn.bullet = Add<Rigidbody2D>("bullet");
+        spawn.bullet.gravityScale = 0;
+        spawn.bullet.tag = "bullet";
+        spawn.bullet.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
+        spawn.bullet.GetComponent<BoxCollider2D>().isTrigger = true;
+        spawn.bullet.gameObject.AddComponent<Animator>();
+        spawn.bullet.gameObject.AddComponent<bullet>();
+        Host.MakePrefab(spawn.bullet.gameObject);
+        return body;
+    }
+
+    // A solid block whose top is at top.
+    public static BoxCollider2D Ground(float x, float top, float width, string layer = "ground")
+    {
+        var ground = Add<BoxCollider2D>(layer, new Vector3(x, top - 0.5f));
+        ground.size = new Vector2(width, 1);
+        ground.gameObject.layer = LayerMask.NameToLayer(layer);
+        return ground;
+    }
+
+    public static meteor Meteor(Vector3 position)
+    {
+        var body = Add<Rigidbody2D>("meteor", position);
+        body.gravityScale = 0;
+        body.tag = "interact";
+        body.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
+        body.gameObject.AddComponent<Animator>();
+        return body.gameObject.AddComponent<meteor>();
+    }
+
+    public static box Box(Vector3 position)
+    {
+        var body = Add<Rigidbody2D>("box", position);
+        body.tag = "interact";
+        body.gameObject.AddComponent<BoxCollider2D>();
+        body.gameObject.AddComponent<Animator>();
+        return body.gameObject.AddComponent<box>();
+    }
+
+    // Points the mouse at a place in the world.
+    public static void AimAt(Vector3 world) => Input.mousePosition = Camera.main.WorldToScreenPoint(world);
 
     public static string Panels(gameController g) =>
         Active(g.mainPanel, g.menu, g.options, g.optionsMain, g.controls, g.controls1, g.controls2);
