@@ -50,6 +50,8 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             foreach (MonoBehaviour b in Behaviours())
                 if (!b.awake) { b.awake = true; b.Send("Awake"); }
+            // An object destroyed in Awake never starts.
+            DestroyDue();
             foreach (MonoBehaviour b in Behaviours())
                 if (b.enabled && !b.started) { b.started = true; b.Send("Start"); }
             for (fixedTime += Time.deltaTime; fixedTime >= fixedStep - 1e-5f; fixedTime -= fixedStep)
@@ -65,13 +67,18 @@ namespace UnityEngine
             }
             GUI.drawn.Clear();
             Send("OnGUI");
+            DestroyDue();
+            Input.EndFrame();
+            if (pendingScene != null) Load();
+        }
+
+        static void DestroyDue()
+        {
             foreach (var d in destroys.Where(d => d.due <= Time.time).ToList())
             {
                 destroys.Remove(d);
                 Kill(d.obj);
             }
-            Input.EndFrame();
-            if (pendingScene != null) Load();
         }
 
         static void Send(string message)
