@@ -10,14 +10,9 @@ public class AimTests
 
     public AimTests()
     {
-        Host.Reset();
-        Play.LevelSounds();
-        Play.Ground(0, 0, 40);
-        player = Play.Player(new Vector3(0, 0.5f));
+        player = Play.ArmedPlayer();
         arm = player.GetComponentInChildren<gunAndArm>();
         sound = GameObject.Find("changeGunSounds").GetComponent<AudioSource>();
-        Play.AimAt(new Vector3(9, 0.5f));
-        Play.Frames(2);
     }
 
     int Colour => arm.GetComponent<Animator>().GetInteger("colour");

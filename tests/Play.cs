@@ -120,6 +120,18 @@ static class Play
         return body;
     }
 
+    // A level's ground with the armed player standing on it, aiming to the right.
+    public static Rigidbody2D ArmedPlayer()
+    {
+        Host.Reset();
+        LevelSounds();
+        Ground(0, 0, 40);
+        var player = Player(new Vector3(0, 0.5f));
+        AimAt(new Vector3(20, 0.5f));
+        Frames(2);
+        return player;
+    }
+
     // A solid block whose top is at top.
     public static BoxCollider2D Ground(float x, float top, float width, string layer = "ground")
     {

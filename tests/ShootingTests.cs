@@ -8,12 +8,7 @@ public class ShootingTests
 
     public ShootingTests()
     {
-        Host.Reset();
-        Play.LevelSounds();
-        Play.Ground(0, 0, 40);
-        player = Play.Player(new Vector3(0, 0.5f));
-        Play.AimAt(new Vector3(20, 0.5f));
-        Play.Frames(2);
+        player = Play.ArmedPlayer();
     }
 
     static Animator Anim(Component c) => c.GetComponent<Animator>();

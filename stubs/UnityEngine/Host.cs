@@ -48,8 +48,7 @@ namespace UnityEngine
         {
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (MonoBehaviour b in Behaviours())
-                if (!b.awake) { b.awake = true; b.Send("Awake"); }
+            foreach (GameObject root in InScene().Where(o => o.transform.parent is null).ToList()) Wake(root);
             // An object destroyed in Awake never starts.
             DestroyDue();
             foreach (MonoBehaviour b in Behaviours())
@@ -84,7 +83,7 @@ namespace UnityEngine
         static void Send(string message)
         {
             foreach (MonoBehaviour b in Behaviours())
-                if (b.started && b.enabled && b) b.Send(message);
+                if (b.started && b.enabled) b.Send(message);
         }
 
         static IEnumerable<MonoBehaviour> Behaviours() =>
@@ -94,7 +93,7 @@ namespace UnityEngine
 
         static GameObject Root(GameObject o) => o.transform.parent is null ? o : Root(o.transform.parent.gameObject);
 
-        // Awake on the behaviours of a new copy, at once.
+        // Awake on the behaviours of an active object and its children that are not yet awake.
         internal static void Wake(GameObject go)
         {
             if (!go.activeInHierarchy) return;
