@@ -18,7 +18,7 @@ public class box : MonoBehaviour
     private float speedDecr=1;
     private float dontMove = 1;
     private bool holding;
-    private bool yellowFirstTime;
+    private bool yellowFirstTime = true;
     public float decreaseSpeed = 2;
     public float speedVal = 2;
     private int count;
@@ -58,8 +58,9 @@ public class box : MonoBehaviour
         }
         else{
        
-            // Keeping the current y velocity lets gravity keep working.
-            up = rb.velocity.y;
+            // Adding the change since last frame lets gravity keep working, and blue divides it
+            // only once.
+            up += rb.velocity.y - up / speedDecr;
         }
 
         

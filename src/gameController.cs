@@ -43,9 +43,8 @@ public class gameController : MonoBehaviour
         }
         else{
             sfxSlider.value = PlayerPrefs.GetFloat("soundVolume");
-            // At startup the sound volume goes to children of this object, while slider changes go
-            // to children of "sfx".
-            foreach (Transform child in transform){
+            // Also set here, as the slider calls no handler when the saved value equals its own.
+            foreach (Transform child in sfx.transform){
                 foreach (AudioSource audio_s in child.GetComponents<AudioSource>()){
                 audio_s.volume = PlayerPrefs.GetFloat("soundVolume");
             }

@@ -100,8 +100,9 @@ public class greyCannon : MonoBehaviour {
 
                     // mix of black & grey
                     else if (blackshot != 0) {
-                        // With blackshot 3, shots 3, 6, 9 are black and the rest grey.
-                        if (shotNum % blackshot != 0) {
+                        // With blackshot 3, shots 3, 6, 9 are black and the rest grey. The animator
+                        // shows the colour of the next shot through its wait and wind-up.
+                        if ((shotNum + 1) % blackshot == 0) {
                             anim.SetBool("isBlack", true);
                         }
                         else {
@@ -137,11 +138,10 @@ public class greyCannon : MonoBehaviour {
                         spawnTimer = Random.Range(originalTime / 1.5f, originalTime);
                         
                     }
-                }
 
-                // Plays on every frame of the wind-up once the timer has run out, not just on the
-                // spawn frame.
-                aud.Play();
+                    // Plays once a shot, on the spawn frame.
+                    aud.Play();
+                }
             }
             if (copy != null) {
                 // Cannon shots travel along +up, while boss shots go along -up.

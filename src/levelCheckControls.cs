@@ -13,15 +13,15 @@ public class levelCheckControls : MonoBehaviour {
 
         // Bands: up to 9 uses begin, 10 to 17 mid, above 17 end.
         if (PlayerPrefs.GetFloat("highestLevel") <= 9) {
-            transform.localPosition = new Vector3(transform.position.x, begin);
+            transform.localPosition = new Vector3(transform.localPosition.x, begin);
         }
 
         if (PlayerPrefs.GetFloat("highestLevel") > 9 && PlayerPrefs.GetFloat("highestLevel") <= 17) {
-            transform.localPosition = new Vector3(transform.position.x, mid);
+            transform.localPosition = new Vector3(transform.localPosition.x, mid);
         }
 
         if (PlayerPrefs.GetFloat("highestLevel") > 17) {
-            transform.localPosition = new Vector3(transform.position.x, end);
+            transform.localPosition = new Vector3(transform.localPosition.x, end);
         }
     }
 }

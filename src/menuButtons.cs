@@ -53,7 +53,7 @@ public class menuButtons : MonoBehaviour {
             sfxSlider.value = PlayerPrefs.GetFloat("soundVolume");
 
             // Enumerating a Transform yields its direct children only.
-            foreach (Object obj in transform) {
+            foreach (Object obj in sfx.transform) {
                 foreach(AudioSource aud in ((Transform)obj).GetComponents<AudioSource>()){
                     aud.volume = PlayerPrefs.GetFloat("soundVolume");
                 }

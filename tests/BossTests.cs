@@ -97,11 +97,11 @@ public class BossTests
         Assert.True(anim.GetBool("reverse"));
         Play.Seconds(0.12f);
         Assert.True(anim.GetBool("fire"));
-        Assert.True(GameObject.Find("canonFireSounds").GetComponent<AudioSource>().isPlaying);
         Assert.Null(GameObject.Find("cannonGrey(Clone)"));
 
         var (shot, seconds) = Next("cannonGrey(Clone)", "cannonBlack(Clone)");
         Assert.Equal("cannonGrey(Clone)", shot.name);
+        Assert.True(GameObject.Find("canonFireSounds").GetComponent<AudioSource>().isPlaying);
         Assert.InRange(seconds, 0.02f, 0.1f);
         Assert.Equal(1, shot.transform.position.y, 3);
         Assert.Equal(30, shot.GetComponent<Rigidbody2D>().velocity.y, 3);
@@ -122,6 +122,17 @@ public class BossTests
         {
             Assert.Equal("greyGrey(Clone)", Next("greyGrey(Clone)", "greyBlack(Clone)").shot.name);
             Assert.Equal("blackBlack(Clone)", Next("blackGrey(Clone)", "blackBlack(Clone)").shot.name);
+        }
+    }
+
+    [Fact]
+    public void CannonShowsTheColourOfItsNextShot()
+    {
+        var anim = Cannon("cannon", 3).GetComponent<Animator>();
+        foreach (string colour in new[] { "Grey", "Grey", "Black", "Grey" })
+        {
+            Assert.Equal(colour == "Black", anim.GetBool("isBlack"));
+            Assert.Equal("cannon" + colour + "(Clone)", Next("cannonGrey(Clone)", "cannonBlack(Clone)").shot.name);
         }
     }
 

@@ -24,7 +24,6 @@ public class MenuTests
         Play.Sound("click", 1, sfx);
         Play.Sound("hover", 1, sfx);
         menu = Play.Add<menuButtons>("menu");
-        Play.Sound("menuClick", 1, menu.gameObject);
         panels = new[] { "title", "MenuPanel", "LevelSelectPanel", "redLevels", "blueLevels", "yellowLevels", "options",
             "optionsPanelMain", "optionsPanelControls", "optionsPanelHelp1", "optionsPanelHelp2" }.Select(n => new GameObject(n)).ToArray();
         menu.title = panels[0];
@@ -41,6 +40,7 @@ public class MenuTests
         menu.musicSlider = Play.Add<Slider>("musicSlider");
         menu.sfxSlider = Play.Add<Slider>("sfxSlider");
         menu.musicSlider.value = 0.8f;
+        menu.sfxSlider.value = 0.5f;
         menu.musicSlider.onValueChanged += v => menu.changeMusicVolume();
         menu.sfxSlider.onValueChanged += v => menu.changeSFXVolume();
         menu.fade = menu.gameObject.AddComponent<Animator>();
@@ -92,8 +92,14 @@ public class MenuTests
         Assert.Equal(0.3f, menu.musicSlider.value);
         Assert.Equal(0.2f, menu.sfxSlider.value);
         Assert.All(GameObject.Find("menumusicPlayer").GetComponents<AudioSource>(), s => Assert.Equal(0.3f, s.volume));
-        Assert.Equal(0.2f, GameObject.Find("menuClick").GetComponent<AudioSource>().volume);
+        Assert.Equal(0.2f, GameObject.Find("click").GetComponent<AudioSource>().volume);
         Assert.False(GameObject.Find("hover").GetComponent<AudioSource>().isPlaying);
+
+        // A saved volume equal to the slider's own value calls no handler, but still applies.
+        PlayerPrefs.SetFloat("soundVolume", 0.5f);
+        SceneManager.LoadScene("Main menu");
+        Play.Frames(2);
+        Assert.Equal(0.5f, GameObject.Find("click").GetComponent<AudioSource>().volume);
     }
 
     [Fact]
@@ -107,13 +113,14 @@ public class MenuTests
         Assert.Equal(1, PlayerPrefs.GetFloat("soundVolume"));
 
         PlayerPrefs.SetFloat("musicVolume", 0.4f);
-        PlayerPrefs.SetFloat("soundVolume", 0.6f);
+        // Muted, which equals the slider's own value, so only the load applies it.
+        PlayerPrefs.SetFloat("soundVolume", 0);
         SceneManager.LoadScene("1-1");
         Play.Frames(2);
         var preview = GameObject.Find("bulletSounds").GetComponent<AudioSource>();
         Assert.Equal(0.4f, game.musicSlider.value);
         Assert.All(GameObject.Find("musicPlayer").GetComponents<AudioSource>(), s => Assert.Equal(0.4f, s.volume));
-        Assert.Equal(0.6f, GameObject.Find("pauseSound").GetComponent<AudioSource>().volume);
+        Assert.Equal(0, preview.volume);
         Assert.False(preview.isPlaying);
 
         game.sfxSlider.value = 0.7f;

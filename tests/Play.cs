@@ -68,7 +68,6 @@ static class Play
     {
         LevelSounds();
         var game = Add<gameController>("gameController");
-        Sound("pauseSound", 1, game.gameObject);
         game.mainPanel = new GameObject("mainPanel");
         game.menu = new GameObject("menu");
         game.options = new GameObject("options");

@@ -24,7 +24,10 @@ public class ProgressTests
                 check.levelNum = n;
                 return check;
             }).ToArray();
-            var band = Play.Add<levelCheckControls>("controls", new Vector3(2, 0));
+            var band = Play.Add<levelCheckControls>("controls");
+            band.transform.parent = new GameObject("levels").transform;
+            band.transform.parent.position = new Vector3(5, 0);
+            band.transform.localPosition = new Vector3(2, 0);
             band.begin = 1;
             band.mid = 2;
             band.end = 3;

@@ -103,8 +103,11 @@ public class ShootingTests
         var plain = Play.Box(new Vector3(-5, 5));
         var red = Play.Box(new Vector3(-8, 5));
         red.gameObject.AddComponent<isRed>();
+        var blue = Play.Box(new Vector3(-11, 5));
+        blue.isBlue = true;
         Play.Seconds(0.5f);
         Assert.True(plain.GetComponent<Rigidbody2D>().velocity.y < -4);
+        Assert.Equal(plain.GetComponent<Rigidbody2D>().velocity.y / 2, blue.GetComponent<Rigidbody2D>().velocity.y, 3);
         Assert.Equal(2, red.GetComponent<Rigidbody2D>().velocity.y, 3);
         Assert.True(red.transform.position.y > 5.8f);
 
@@ -118,8 +121,12 @@ public class ShootingTests
         var b = Play.Box(new Vector3(5, 5));
         b.isRed = b.isBlue = true;
         b.sourceForYellow = player.transform;
+        var yellow = Play.Box(new Vector3(-5, 5));
+        yellow.isYellow = true;
+        yellow.sourceForYellow = player.transform;
         Play.Frames(2);
         Assert.Equal(1, b.GetComponent<Rigidbody2D>().velocity.y, 3);
+        Assert.Equal(-2, yellow.GetComponent<Rigidbody2D>().velocity.x, 3);
 
         Anim(b).SetBool("isYellow", true);
         Play.Seconds(0.5f);
