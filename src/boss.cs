@@ -96,7 +96,7 @@ public class boss : MonoBehaviour {
                 anim.SetBool("fire", false);
                 // Next wait is random between spawnTimer/1.8 and spawnTimer. With 3 that is about
                 // 1.67 to 3 s.
-                timeTillSpawn = Random.Range((float) spawnTimer/1.8f, spawnTimer);
+                timeTillSpawn = Random.Range(spawnTimer/1.8f, spawnTimer);
                 delay = delayTimer;
                 shotNum++;
             }

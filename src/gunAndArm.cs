@@ -53,7 +53,7 @@ public class gunAndArm : MonoBehaviour
                     right = false;
                 }
                 //the head for the left and right is farther on left and right
-                transform.GetChild(0).GetComponent<Transform>().localPosition = new Vector3(4, -1, 0);
+                transform.GetChild(0).localPosition = new Vector3(4, -1, 0);
             }
             else{
                 // Flips the body back only when it is currently facing left.
@@ -63,7 +63,7 @@ public class gunAndArm : MonoBehaviour
                 }
                 sr.flipY = false;
                 transform.localPosition = new Vector3(-1, 0, 0);
-                transform.GetChild(0).GetComponent<Transform>().localPosition = new Vector3(4, 1, 0);
+                transform.GetChild(0).localPosition = new Vector3(4, 1, 0);
             }
 
             // The Animator copy is refreshed every frame so a pickup that sets isGun shows up.

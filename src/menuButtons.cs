@@ -53,8 +53,8 @@ public class menuButtons : MonoBehaviour {
             sfxSlider.value = PlayerPrefs.GetFloat("soundVolume");
 
             // Enumerating a Transform yields its direct children only.
-            foreach (Object obj in sfx.transform) {
-                foreach(AudioSource aud in ((Transform)obj).GetComponents<AudioSource>()){
+            foreach (Transform child in sfx.transform) {
+                foreach(AudioSource aud in child.GetComponents<AudioSource>()){
                     aud.volume = PlayerPrefs.GetFloat("soundVolume");
                 }
             }
@@ -141,9 +141,9 @@ public class menuButtons : MonoBehaviour {
         PlayerPrefs.SetFloat("soundVolume", sfxSlider.value);
         
         // loops through all gameObjects in sfx folder and sets volume of their audioSources
-        foreach (Object obj in sfx.transform) {
-            Debug.Log(((Transform)obj).name);
-            foreach (AudioSource aud in ((Transform)obj).GetComponents<AudioSource>()) {
+        foreach (Transform child in sfx.transform) {
+            Debug.Log(child.name);
+            foreach (AudioSource aud in child.GetComponents<AudioSource>()) {
                 aud.volume = PlayerPrefs.GetFloat("soundVolume");
 
                 // sceneActive meant to prevent click sound played when the volume is set equal to the preference
