@@ -222,8 +222,7 @@ public class gameController : MonoBehaviour
             if (child.name == "bulletSounds" && sceneActive == true){
                 // Plays the first AudioSource on bulletSounds as a preview. sceneActive, set in
                 // Start, stops this when Awake sets the slider value.
-                AudioSource childPlay = child.GetComponent<AudioSource>();
-                childPlay.Play();
+                child.GetComponent<AudioSource>().Play();
             }
             
 

@@ -5,8 +5,6 @@ public class phase1TestingComplete : MonoBehaviour
     public float moveBy = 1;
     private GameObject boss;
     public float delay;
-    private Vector3 tempTransform;
-    private float temp;
     // Start is called before the first frame update
     void Start()
     {
@@ -30,9 +28,6 @@ public class phase1TestingComplete : MonoBehaviour
     /// Shifts x by moveBy and forces z to 0.
     /// </summary>
     void moveLeft(){
-        tempTransform = transform.position;
-        temp = tempTransform.x;
-        tempTransform = new Vector3(temp+moveBy, tempTransform.y, 0);
-        transform.position = tempTransform;
+        transform.position = new Vector3(transform.position.x + moveBy, transform.position.y, 0);
     }
 }
