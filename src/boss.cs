@@ -156,10 +156,10 @@ public class boss : MonoBehaviour {
         // every frame while past ±7.
         if(transform.position.x >= 7 && right) {
             right = false;
-            getDirection();
+            flipDirection();
         }
         else if (transform.position.x <= -7 && !right) {
-            getDirection();
+            flipDirection();
             right = true;
         }
     }
@@ -172,10 +172,10 @@ public class boss : MonoBehaviour {
 
         if (transform.position.y <= -2.8 && right) {
             right = false;
-            getDirection();
+            flipDirection();
         }
         else if (transform.position.y >= 3.3 && !right) {
-            getDirection();
+            flipDirection();
             right = true;
         }
     }
@@ -184,7 +184,7 @@ public class boss : MonoBehaviour {
         return 0;
     }
 
-    void getDirection() {
+    void flipDirection() {
         if(direction == 1) {
             direction = -1;
         }

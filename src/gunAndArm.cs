@@ -26,11 +26,11 @@ public class gunAndArm : MonoBehaviour
         // Aiming and colour input are skipped while paused, because timeScale 0 makes deltaTime 0.
         if (Time.deltaTime != 0){
             //code from https://answers.unity.com/questions/1176696/gun-rotation-aiming-with-the-mouse.html
-            Vector3 dir = Camera.main.WorldToScreenPoint(transform.position);
-            Vector3 dir2 = Input.mousePosition - dir;
+            Vector3 screenPos = Camera.main.WorldToScreenPoint(transform.position);
+            Vector3 dir = Input.mousePosition - screenPos;
             // The angle in degrees from the arm's screen position to the mouse, with 0 pointing
             // right.
-            float angle = Mathf.Atan2(dir2.y, dir2.x)*Mathf.Rad2Deg;
+            float angle = Mathf.Atan2(dir.y, dir.x)*Mathf.Rad2Deg;
             transform.rotation=Quaternion.AngleAxis(angle, Vector3.forward);
 
             /*gun is mirrored for left side direction
@@ -99,12 +99,12 @@ public class gunAndArm : MonoBehaviour
             if (Input.GetMouseButtonDown(1)){
                 // Cycling wraps to 0 after highestGun; with highestGun 1 it goes 0, 1, 0. A colour
                 // already above highestGun also drops to 0.
-                int test = anim.GetInteger("colour");
-                if (test+1 > highestGun){
-                    test = 0;
+                int colour = anim.GetInteger("colour");
+                if (colour+1 > highestGun){
+                    colour = 0;
                 }else{
-                test++;}
-                anim.SetInteger("colour", test);
+                colour++;}
+                anim.SetInteger("colour", colour);
                 aud.Play();
             }}
         }

@@ -26,7 +26,7 @@ public class playerCharacter : MonoBehaviour
     /// Starts huge so the first platform check never matches the platform's x, and a moving
     /// platform's speed is added at once.
     /// </summary>
-    private float transformPrev = 999999;
+    private float platformPrevX = 999999;
     private CircleCollider2D groundCollider;
 
     void Awake()
@@ -88,7 +88,7 @@ public class playerCharacter : MonoBehaviour
             //however, the issue is if the player applies a force in an axis it stops it
             //check the difference between the platform's x position
             //round the decimals up, as their movement is slow (0.01 position difference)
-            if (onPlatform.GetComponent<Rigidbody2D>().velocity.x != 0 && System.Math.Round(transformPrev,2) != System.Math.Round(onPlatform.transform.position.x,2)){
+            if (onPlatform.GetComponent<Rigidbody2D>().velocity.x != 0 && System.Math.Round(platformPrevX,2) != System.Math.Round(onPlatform.transform.position.x,2)){
                 // The platform's x velocity is added only while it moves and its x, rounded to 2
                 // decimals, differs from the last step.
                 move = new Vector2(xVal * speed + onPlatform.GetComponent<Rigidbody2D>().velocity.x, rgbdy2D.velocity.y);
@@ -100,7 +100,7 @@ public class playerCharacter : MonoBehaviour
             }
             //set the current frame x as last frame x check the difference between them
             
-            transformPrev = onPlatform.transform.position.x;
+            platformPrevX = onPlatform.transform.position.x;
         
         //else, just move normally
         }
