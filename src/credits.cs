@@ -20,7 +20,7 @@ public class credits : MonoBehaviour {
         float step = speed * Time.deltaTime;
         // MoveTowards lands exactly on the target, so the exact == check below does become true.
         transform.position = Vector2.MoveTowards(transform.position, target, step);
-        if (transform.position.y == 13.5f)
+        if (transform.position.y == target.y)
         {
             // Fires on every frame once the credits reach y 13.5.
             fade.SetTrigger("mainMenuFade");
