@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 8 (aim and gun colour) and 18 (crosshair).
+// Aim and gun colour, and the crosshair.
 public class AimTests
 {
     Rigidbody2D player;

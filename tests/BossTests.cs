@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 (cannons) and 14 (boss fight).
+// Cannons and the boss fight.
 public class BossTests
 {
     public BossTests()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 15: hazards, death and destroyObjects zones.
+// Hazards, death and destroyObjects zones.
 public class HazardTests
 {
     Rigidbody2D player;

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 (main menu panels), 2 (volume settings) and 3 (start, level load, quit, fades).
+// Main menu panels, volume settings, and start, level load, quit and fades.
 public class MenuTests
 {
     menuButtons menu;

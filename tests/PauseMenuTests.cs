@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 17: the pause menu of gameController.
+// The pause menu of gameController.
 public class PauseMenuTests
 {
     gameController game;

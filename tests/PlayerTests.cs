@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 7 (movement), 9 (gun pickup) and 16 (level end and debug keys).
+// Movement, the gun pickup, and the level end and debug keys.
 public class PlayerTests
 {
     Rigidbody2D player;

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 4: progress and level select.
+// Progress and level select.
 public class ProgressTests
 {
     levelCheck[] buttons;

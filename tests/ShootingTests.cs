@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 10 (shooting colour), 11 (meteor) and 12 (box).
+// Shooting colour, meteors and boxes.
 public class ShootingTests
 {
     Rigidbody2D player;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 5 (cutscenes), 6 (credits roll) and 19 (background music).
+// Cutscenes, the credits roll and background music.
 public class StoryTests
 {
     cutscenes story;
